@@ -1,0 +1,212 @@
+using log4net;
+using System;
+using System.Threading;
+
+namespace DALLANO.SerialComm
+{
+    /// <summary>
+    /// One worker per port; the port lock serialises requests, and the worker lock pairs the
+    /// waiting request with the receive thread.
+    /// </summary>
+    public class SerialSimpleWorker
+    {
+        private static readonly ILog logger = LogManager.GetLogger(typeof(SerialSimpleWorker));
+
+        private System.IO.Ports.SerialPort sp;
+        private MessageMonitor monitor;
+
+        private MessagePair pair;
+        private byte[] result;
+
+        public SerialSimpleWorker(System.IO.Ports.SerialPort sp, MessageMonitor monitor)
+        {
+            this.sp = sp;
+            this.monitor = monitor;
+            // Handlers are attached once here and never detached, so a replaced worker stays
+            // subscribed to its monitor.
+            this.monitor.MessagePacked += new MessageMonitorEventHandler(OnMessagePacked);
+            this.sp.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(OnDataReceived);
+        }
+
+        public void Open()
+        {
+            lock (sp)
+            {
+                if (!sp.IsOpen)
+                {
+                    sp.Open();
+                    // Stale bytes from before opening are discarded so they cannot be taken as the
+                    // reply.
+                    sp.DiscardInBuffer();
+                    sp.DiscardOutBuffer();
+                }
+            }
+        }
+
+        public void Close()
+        {
+            lock (sp)
+            {
+                if (sp.IsOpen)
+                {
+                    sp.Close();
+                }
+            }
+        }
+
+        public void Send(byte[] data, int bufferSize = 0, int delayMs = 0)
+        {
+            lock (sp)
+            {
+                if (!sp.IsOpen)
+                {
+                    sp.Open();
+                    sp.DiscardInBuffer();
+                    sp.DiscardOutBuffer();
+                }
+
+                Write(data, bufferSize, delayMs);
+                logger.Info("Send> done");
+            }
+        }
+
+        public byte[] SendAndReply(byte[] data, int msTimeout, int bufferSize = 0, int delayMs = 0)
+        {
+            lock (sp)
+            {
+                if (!sp.IsOpen)
+                {
+                    sp.Open();
+                    sp.DiscardInBuffer();
+                    sp.DiscardOutBuffer();
+                }
+
+                // Reset before sending so a timeout returns an empty array rather than an earlier
+                // reply.
+                result = new byte[0];
+                pair = null;
+                // The monitor is reset so a half-collected frame from earlier traffic cannot
+                // complete as this reply.
+                monitor.Idle();
+
+                Write(data, bufferSize, delayMs);
+
+                lock (this)
+                {
+                    // Returns on a pulse from OnMessagePacked or after msTimeout milliseconds,
+                    // whichever is first; a reply packed before this wait begins sets result but
+                    // its pulse is not seen.
+                    Monitor.Wait(this, msTimeout);
+                }
+
+                LogReply();
+            }
+            
+            return result;
+        }
+
+        public byte[] SendAndReply(byte[] data, int msTimeout, MessagePair pair, int bufferSize = 0, int delayMs = 0)
+        {
+            lock (sp)
+            {
+                if (!sp.IsOpen)
+                {
+                    sp.Open();
+                    sp.DiscardInBuffer();
+                    sp.DiscardOutBuffer();
+                }
+
+                result = new byte[0];
+                this.pair = pair;
+                monitor.Idle();
+
+                Write(data, bufferSize, delayMs);
+
+                lock (this)
+                {
+                    Monitor.Wait(this, msTimeout);
+                    // Cleared under the worker lock so late frames after the wait no longer match
+                    // and are kept only if unpaired mode applies.
+                    this.pair = null;
+                }
+
+                LogReply();
+            }
+            
+            return result;
+        }
+
+        private void Write(byte[] data, int bufferSize, int delayMs)
+        {
+            Int32 txPos;
+            // Zero or negative sends everything in one write.
+            if (bufferSize <= 0)
+            {
+                bufferSize = data.Length;
+            }
+            txPos = 0;
+
+            logger.InfoFormat("Send> Length:{0:d}, BufferSize:{1:d}, DelayMS:{2:d}", 
+                data.Length, bufferSize, delayMs);
+            while (txPos < data.Length)
+            {
+                // Last chunk is shortened; e.g. 10 bytes at size 4 gives writes of 4, 4, 2.
+                if ((txPos + bufferSize) > data.Length)
+                {
+                    bufferSize = data.Length - txPos;
+                }
+
+                sp.Write(data, txPos, bufferSize);
+                logger.Info("Send> " + ByteUtils.ToHexString(data));
+                if (delayMs > 0)
+                {
+                    // The pause follows every chunk, including the last.
+                    System.Threading.Thread.Sleep(delayMs);
+                }
+                txPos += bufferSize;
+            }
+        }
+
+        private void LogReply()
+        {
+            if (result == null || result.Length == 0)
+            {
+                logger.Error("Send> Reply> no data");
+            }
+            else
+            {
+                logger.Info("Send> Reply> " + ByteUtils.ToHexString(result));
+            }
+        }
+
+        private void OnMessagePacked(MessageMonitor monitor, MessageMonitorEventArgs args)
+        {
+            lock (this)
+            {
+                // Without a pair, the first complete frame is taken as the reply.
+                if (pair == null)
+                {
+                    result = args.Result;
+                    Monitor.PulseAll(this);
+                }
+                else if (pair.IsPair(args.Result))
+                {
+                    result = args.Result;
+                    Monitor.PulseAll(this);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs on a port event thread; every available byte is fed to the monitor one at a time.
+        /// </summary>
+        private void OnDataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
+        {
+            int toRead = sp.BytesToRead;
+            for (int i = 0; i < toRead; ++i)
+            {
+                monitor.Put((byte)sp.ReadByte());
+            }
+        }
+    }
+}
