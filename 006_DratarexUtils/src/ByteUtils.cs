@@ -31,7 +31,7 @@ namespace Dratarex.Utils
         /// Indexes past the end of data stay 0, so the result always has length bytes: offset 2,
         /// length 4 over 3 bytes gives {data[2],0,0,0}.
         /// </summary>
-        public static byte[] Copy(IList<byte> data, int offset, int length)
+        public static byte[] Copy(this IList<byte> data, int offset, int length)
         {
             byte[] bytes = new byte[length];
             for (int i = 0; i < length; i++)
@@ -54,13 +54,13 @@ namespace Dratarex.Utils
             return bytes;
         }
 
-        public static string ToCharString(byte[] data)
+        public static string ToCharString(this byte[] data)
         {
             // Decodes as GB2312, unlike StringUtils.ToBytes, which encodes as UTF-8.
             return ToCharString(data,Encoding.GetEncoding("GB2312"));
         }
 
-        public static string ToCharString(byte[] data, Encoding encoding)
+        public static string ToCharString(this byte[] data, Encoding encoding)
         {
             
             return encoding.GetString(data);
@@ -92,7 +92,7 @@ namespace Dratarex.Utils
         /// Little-endian over at most the first four bytes; throws on an empty array. {0x34,0x12}
         /// gives 0x1234.
         /// </summary>
-        public static int ToInt(byte[] data)
+        public static int ToInt(this byte[] data)
         {
             int value = data[0];
             if (data.Length >= 2)
@@ -104,7 +104,7 @@ namespace Dratarex.Utils
             return value;
         }
 
-        public static byte[] ToByteArray(IList<byte> data)
+        public static byte[] ToByteArray(this IList<byte> data)
         {
             byte[] array = new byte[data.Count];
             data.CopyTo(array, 0);
@@ -118,7 +118,7 @@ namespace Dratarex.Utils
         /// <param name="source"></param>
         /// <param name="length"></param>
         /// <returns></returns>
-        public static byte[] SubBytes(byte[] source, int length)
+        public static byte[] SubBytes(this byte[] source, int length)
         {
             // Pads with spaces (0x20) and cuts longer sources: "AB" into 4 gives
             // {0x41,0x42,0x20,0x20}.

@@ -10,7 +10,7 @@ namespace Dratarex.Utils
         /// Packs 0-99 into one BCD byte: 42 gives 16*4+2 = 0x42. Values outside 0-99 do not fit in
         /// two digits.
         /// </summary>
-        public static byte ToBCD(int data)
+        public static byte ToBCD(this int data)
         {
             return (byte)(16*(data/10) + data % 10);
         }

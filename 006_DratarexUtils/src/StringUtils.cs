@@ -7,12 +7,12 @@ namespace Dratarex.Utils
 {
     public static class StringUtils
     {
-        public static byte[] ToBytes(string charString)
+        public static byte[] ToBytes(this string charString)
         {
             return ToBytes(charString, Encoding.GetEncoding("UTF-8"));
         }
 
-        public static byte[] ToBytes(string charString, Encoding encoding)
+        public static byte[] ToBytes(this string charString, Encoding encoding)
         {
             return encoding.GetBytes(charString);
         }
@@ -21,7 +21,7 @@ namespace Dratarex.Utils
         /// Encodes as UTF-8, then pads with spaces (0x20) or cuts to exactly bytesLenth bytes; a
         /// cut can split a multi-byte character.
         /// </summary>
-        public static byte[] ToBytes(string charString, int bytesLenth)
+        public static byte[] ToBytes(this string charString, int bytesLenth)
         {
             return ByteUtils.SubBytes(ToBytes(charString), bytesLenth);
         }

@@ -5,7 +5,6 @@ using DALLANO.SerialComm.MonitorStates;
 
 namespace DALLANO.SerialComm
 {
-    public delegate void MessageMonitorEventHandler(object sender, MessageMonitorEventArgs e);
 
     public class MessageMonitor
     {

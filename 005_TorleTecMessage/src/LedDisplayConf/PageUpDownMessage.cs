@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TorleTec.Message.Convert;
 
 namespace TorleTec.Message.LedDisplayConf {
 	 /// <summary>
