@@ -125,7 +125,8 @@ namespace TorleTec.Message
                     com.DataBits = 8;
                     com.StopBits = StopBits.One;
                     com.RtsEnable = false;
-                    com.ReceivedBytesThreshold = 1;
+                    // 1 is the default; Mono's setter throws NotImplementedException, so it is skipped there.
+                    if (Type.GetType("Mono.Runtime") == null) com.ReceivedBytesThreshold = 1;
                      
 
                     // The monitor is given eight 0xA5 bytes and a single 0x5A byte for recognising

@@ -39,6 +39,7 @@ namespace DALLANO.SerialComm
                     // reply.
                     sp.DiscardInBuffer();
                     sp.DiscardOutBuffer();
+                    StartMonoReader();
                 }
             }
         }
@@ -63,6 +64,7 @@ namespace DALLANO.SerialComm
                     sp.Open();
                     sp.DiscardInBuffer();
                     sp.DiscardOutBuffer();
+                    StartMonoReader();
                 }
 
                 Write(data, bufferSize, delayMs);
@@ -79,6 +81,7 @@ namespace DALLANO.SerialComm
                     sp.Open();
                     sp.DiscardInBuffer();
                     sp.DiscardOutBuffer();
+                    StartMonoReader();
                 }
 
                 // Reset before sending so a timeout returns an empty array rather than an earlier
@@ -94,9 +97,9 @@ namespace DALLANO.SerialComm
                 lock (this)
                 {
                     // Returns on a pulse from OnMessagePacked or after msTimeout milliseconds,
-                    // whichever is first; a reply packed before this wait begins sets result but
-                    // its pulse is not seen.
-                    Monitor.Wait(this, msTimeout);
+                    // whichever is first; a reply packed before this wait begins has already set
+                    // result, so the wait is skipped.
+                    if (result.Length == 0) Monitor.Wait(this, msTimeout);
                 }
 
                 LogReply();
@@ -114,6 +117,7 @@ namespace DALLANO.SerialComm
                     sp.Open();
                     sp.DiscardInBuffer();
                     sp.DiscardOutBuffer();
+                    StartMonoReader();
                 }
 
                 result = new byte[0];
@@ -124,7 +128,7 @@ namespace DALLANO.SerialComm
 
                 lock (this)
                 {
-                    Monitor.Wait(this, msTimeout);
+                    if (result.Length == 0) Monitor.Wait(this, msTimeout);
                     // Cleared under the worker lock so late frames after the wait no longer match
                     // and are kept only if unpaired mode applies.
                     this.pair = null;
@@ -198,7 +202,30 @@ namespace DALLANO.SerialComm
         }
 
         /// <summary>
-        /// Runs on a port event thread; every available byte is fed to the monitor one at a time.
+        /// Mono never raises DataReceived, so there a background thread polls the port while it
+        /// stays open (this opening's stream) and feeds OnDataReceived.
+        /// </summary>
+        private void StartMonoReader()
+        {
+            if (Type.GetType("Mono.Runtime") == null) return;
+            System.IO.Stream stream = sp.BaseStream;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (sp.IsOpen && sp.BaseStream == stream)
+                    {
+                        if (sp.BytesToRead > 0) lock (monitor) OnDataReceived(sp, null);
+                        else Thread.Sleep(5);
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// Runs on a port event thread (under Mono on the reader thread); every available byte is fed
+        /// to the monitor one at a time.
         /// </summary>
         private void OnDataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
