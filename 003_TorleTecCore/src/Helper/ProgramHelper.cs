@@ -168,8 +168,8 @@ namespace TorleTec.Core.Helper
         }
 
         /// <summary>
-        /// Links in the opposite direction: the new script points to prev and next is made to point
-        /// to prev.
+        /// Links in the opposite direction (next is played before the new script, prev after it):
+        /// the new script points to prev and next is made to point to the new script.
         /// </summary>
         public void InsertScriptNext(Script script, Script prev, Script next)
         {
@@ -190,10 +190,7 @@ namespace TorleTec.Core.Helper
                 }
                 if (next != null)
                 {
-                    next.IsFrist = false;
-                    // Reads prev.Id, so a call with next but no prev throws and the transaction is
-                    // rolled back.
-                    next.PlayIndex = prev.Id;
+                    next.PlayIndex = script.Id;
                     scriptDao.Update(next);
                 }
                 tx.Commit();
