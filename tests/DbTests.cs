@@ -10,6 +10,12 @@ using TorleTec.DB.Dao;
 using Xunit;
 using Screen = TorleTec.DB.Screen;
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 namespace TorleTec.Tests
 {
     /// <summary>
@@ -22,7 +28,6 @@ namespace TorleTec.Tests
     {
         public static readonly string DbPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.sqlite");
         private static readonly object Gate = new object();
-        private static bool redirected;
 
         /// <summary>A path that, joined to Application.StartupPath with "\\", names the file at path.</summary>
         public static string FromStartup(string path)
@@ -31,19 +36,23 @@ namespace TorleTec.Tests
             return string.Concat(Enumerable.Repeat("../", depth)) + Path.GetFullPath(path).TrimStart('/');
         }
 
+        /// <summary>
+        /// Runs when the test assembly loads, before anything reads the app settings, which Mono
+        /// keeps once read.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Redirect()
+        {
+            var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+            var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            config.AppSettings.Settings["db.conn"].Value = FromStartup(DbPath);
+            config.Save();
+        }
+
         public static void Reset()
         {
             lock (Gate)
             {
-                if (!redirected)
-                {
-                    var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
-                    var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
-                    config.AppSettings.Settings["db.conn"].Value = FromStartup(DbPath);
-                    config.Save();
-                    ConfigurationManager.RefreshSection("appSettings");
-                    redirected = true;
-                }
                 using (var conn = new SQLiteConnection("Data Source=" + DbPath))
                 {
                     conn.Open();
