@@ -2011,7 +2011,7 @@ namespace TorleTec
                 {
                     continue;
                 }
-                string tarFile = Path.Combine(targetDir, file.Substring(file.LastIndexOf("\\") + 1));
+                string tarFile = Path.Combine(targetDir, Path.GetFileName(file));
                 if (File.Exists(tarFile))
                 {
                     // With overWrite false, an existing target is left untouched.

@@ -108,6 +108,8 @@ namespace TorleTec.Dialogs
         private string[] GetFiles()
         {
             this.libFilesPath = Directory.GetFiles(Application.StartupPath + "\\LibFiles\\", "*.*");
+            // Mono lists a folder unsorted; DownloadFiles relies on the order Windows lists it in.
+            Array.Sort(this.libFilesPath, StringComparer.OrdinalIgnoreCase);
             
             return this.libFilesPath;
         }
@@ -313,7 +315,7 @@ namespace TorleTec.Dialogs
             f += "000";
             fs.FileName = f;
 
-            fs.FontEncode = libFile.LibActualFileName.Contains("en") ? FontStyleFile.EncodeType.Ascii : FontStyleFile.EncodeType.Gb2312;
+            fs.FontEncode = libFile.LibActualFileName.Contains("en") ? FontStyleFile.EncodeType.ENG : FontStyleFile.EncodeType.GB2312;
 
             fs.FontHeight = libFile.LibHeight;
             fs.FontWidth = libFile.LibWidth;
@@ -397,10 +399,10 @@ namespace TorleTec.Dialogs
 
             fsCode.FileName = "O" + fileName;
             this.TextEncoding = codingCmb.SelectedItem.ToString() == "GB2312" ? Encoding.GetEncoding("GB2312") : Encoding.GetEncoding("GBK");
-            fsCode.FontEncode = codingCmb.SelectedItem.ToString() == "GB2312" ? FontStyleFile.EncodeType.Gb2312 : FontStyleFile.EncodeType.BigFive;
+            fsCode.FontEncode = codingCmb.SelectedItem.ToString() == "GB2312" ? FontStyleFile.EncodeType.GB2312 : FontStyleFile.EncodeType.GBK;
 
             fsAscii.FileName = "E" + fileName;
-            fsAscii.FontEncode = FontStyleFile.EncodeType.Ascii;
+            fsAscii.FontEncode = FontStyleFile.EncodeType.ENG;
 
             fsCode.FontHeight = (int)fontHeightNumeric.Value;
             fsCode.FontWidth = (int)fontWidthNumeric.Value;
@@ -477,7 +479,7 @@ namespace TorleTec.Dialogs
             if ((files[2]).FileName.Contains("O"))
             {
                 screenHelper.SearchById(screen.ScreenId);
-                screen.LibEncoding = files[2].FontEncode == FontStyleFile.EncodeType.Ascii? "ASCII" : "GB2312";
+                screen.LibEncoding = files[2].FontEncode == FontStyleFile.EncodeType.ENG? "ASCII" : "GB2312";
                 screen.LibFontWidth = files[2].FontWidth;
                 screen.LibFontHeight = files[2].FontHeight;
                 screenHelper.Update(screen);
@@ -521,7 +523,7 @@ namespace TorleTec.Dialogs
                     this.downloadingFileName = file.FileName.Contains("O") ? "中文" : "英文";
                     this.downloadingFileName += file.FontHeight == 16 ? "16点字库" : "24点字库";
                     // The return value of Download decides whether the next file is sent.
-                    this.download = writer.Download((byte) screen.ScreenId, file);
+                    this.download = writer.Download((byte) screen.ScreenId, file, true);
                     Thread.Sleep(10000);
                 }
                 this.download = false;
@@ -543,7 +545,7 @@ namespace TorleTec.Dialogs
             this.download = true;
             new Thread(() =>
             {
-                wirter.Download((byte)screen.ScreenId, file);
+                wirter.Download((byte)screen.ScreenId, file, true);
                 this.download = false;
                 ReportProgress(100);
                 remoter.Close();
@@ -560,7 +562,7 @@ namespace TorleTec.Dialogs
 
             var fsAscii00 = new FontStyleFile();
             fsAscii00.FileName = "E000";
-            fsAscii00.FontEncode = FontStyleFile.EncodeType.Ascii;
+            fsAscii00.FontEncode = FontStyleFile.EncodeType.ENG;
             fsAscii00.FontHeight = 8;
             fsAscii00.FontWidth = 16;
             fsAscii00.LoadFile(this.libFilesPath[0]);
@@ -568,7 +570,7 @@ namespace TorleTec.Dialogs
 
             var fsCode00 = new FontStyleFile();
             fsCode00.FileName = "O000";
-            fsCode00.FontEncode = FontStyleFile.EncodeType.Gb2312;
+            fsCode00.FontEncode = FontStyleFile.EncodeType.GB2312;
             fsCode00.FontHeight = 16;
             fsCode00.FontWidth = 16;
 
@@ -577,7 +579,7 @@ namespace TorleTec.Dialogs
 
             var fsAscii01 = new FontStyleFile();
             fsAscii01.FileName = "E001";
-            fsAscii01.FontEncode = FontStyleFile.EncodeType.Ascii;
+            fsAscii01.FontEncode = FontStyleFile.EncodeType.ENG;
             fsAscii01.FontHeight = 16;
             fsAscii01.FontWidth = 24;
             fsAscii01.LoadFile(this.libFilesPath[1]);
@@ -585,7 +587,7 @@ namespace TorleTec.Dialogs
 
             var fsCode01 = new FontStyleFile();
             fsCode01.FileName = "O001";
-            fsCode01.FontEncode = FontStyleFile.EncodeType.Gb2312;
+            fsCode01.FontEncode = FontStyleFile.EncodeType.GB2312;
             fsCode01.FontHeight = 24;
             fsCode01.FontWidth = 24;
 

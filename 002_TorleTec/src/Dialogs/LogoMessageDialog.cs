@@ -161,11 +161,11 @@ namespace TorleTec.Dialogs
                 // A record with Id 0 and no Program is treated as not stored and is inserted.
                 if (this.logoWarn == null)
                 {
-                    this.logoWarnHelper.InsertLogoWarn(lw);
+                    this.logoWarnHelper.InsertLogoWarn(lw, null, null);
                 }
                 else if (this.logoWarn.Id == 0 && this.logoWarn.Program == null)
                 {
-                    this.logoWarnHelper.InsertLogoWarn(lw);
+                    this.logoWarnHelper.InsertLogoWarn(lw, null, null);
                 }
                 else
                 {
