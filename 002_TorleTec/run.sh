@@ -14,7 +14,7 @@ exe="$here/bin/Debug/net48/TorleTec.exe"
 "$here/../stubs/zm-device.sh" start "$port"
 xvfb=""
 if ! [ -e "/tmp/.X11-unix/X${disp#:}" ]; then
-  Xvfb "$disp" -screen 0 1024x768x24 >/dev/null 2>&1 &
+  Xvfb "$disp" -screen 0 1280x1024x24 >/dev/null 2>&1 &
   xvfb=$!
   sleep 1
 fi
