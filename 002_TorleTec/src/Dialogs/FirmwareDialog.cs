@@ -244,13 +244,13 @@ namespace TorleTec.Dialogs
             this.fileText.Location = new Point(155, 84);
             this.fileText.Name = "fileText";
             this.fileText.ReadOnly = true;
-            this.fileText.Size = new Size(259, 22);
+            this.fileText.Size = new Size(244, 22);
             this.fileText.TabIndex = 1;
-            this.openFileBtn.Location = new Point(420, 83);
+            this.openFileBtn.Location = new Point(405, 82);
             this.openFileBtn.Name = "openFileBtn";
-            this.openFileBtn.Size = new Size(35, 24);
+            this.openFileBtn.Size = new Size(50, 25);
             this.openFileBtn.TabIndex = 2;
-            this.openFileBtn.Text = "...";
+            this.openFileBtn.Text = "浏览";
             this.openFileBtn.Click += new EventHandler(this.OnOpenFile);
             this.queryBtn.Location = new Point(275, 126);
             this.queryBtn.Name = "queryBtn";

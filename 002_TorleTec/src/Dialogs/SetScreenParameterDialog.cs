@@ -504,6 +504,7 @@ namespace TorleTec.Dialogs
             this.heightNumeric.Minimum = 8;
             this.heightNumeric.Increment = 8;
             this.lscCmb.DisplayMember = "Description";
+            this.lscCmb.DropDownWidth = 220;
             this.scanModeCmb.SelectedIndexChanged += new EventHandler(this.OnScanModeChange);
             this.AddField("屏幕名称", this.nameText, 0, 0);
             this.AddField("屏号", this.screenIdCmb, 0, 1);
