@@ -45,7 +45,11 @@ namespace TorleTec.Tests
         {
             var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
             var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
-            config.AppSettings.Settings["db.conn"].Value = FromStartup(DbPath);
+            var setting = config.AppSettings.Settings["db.conn"];
+            // Written once: each AppDomain that loads the tests runs this, and a rewrite while
+            // another reads the file would leave that one without settings.
+            if (setting.Value == FromStartup(DbPath)) return;
+            setting.Value = FromStartup(DbPath);
             config.Save();
         }
 
