@@ -1037,9 +1037,9 @@ namespace TorleTec
                 // selects row 4 and sends row 4.
                 if (displaySync)
                 {
-                    this.scriptGrid.Rows[index].Selected = true;
+                    if (index < this.dis.Count) this.scriptGrid.Rows[index].Selected = true;
                     content = FocusDisplayContent.ScriptContent;
-                    if (index - 1 >= this.dis.Count)
+                    if (index >= this.dis.Count)
                     {
                         interruptWriter.DownloadAsync(screen, content, 0, 0, delayTime);
                         statusLabel.Text = interruptWriter.Message;
