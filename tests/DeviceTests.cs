@@ -210,6 +210,7 @@ namespace TorleTec.Tests
             ProgramHelper helper = TorleTecDomain.GetHelperCenter().CreateProgramHelper();
             Program first = NewProgram(helper, "第一幕", "甲：你好", "乙：再见");
             Program second = NewProgram(helper, "第二幕", "丙：开始");
+            helper.InsertOutline(new Outline { Program = first.Id, ProgramName = "第一幕", PlayIndex = 1, ContentType = "txt", ContentText = "两家" });
             var screen = new Screen { ScreenId = 1, LibEncoding = "GB2312", LibFontWidth = 16, Width = 192, Height = 32 };
             var writer = new ProgramWriter();
             var reports = new List<ZmFileWriterEventArgs>();
@@ -218,8 +219,8 @@ namespace TorleTec.Tests
             writer.SetupMainScreen(screen, SystemFonts.DefaultFont, Color.Red);
             Assert.Equal(ZmDeviceFixture.Capacity, writer.ScreenSizeAvailable);
             writer.AddPrograms(new[] { first, second });
-            // Each file is 54 bytes of frame plus its lines, each ended by 0x0A.
-            int total = 2 * 54 + GB.GetByteCount("甲：你好乙：再见丙：开始") + 3;
+            // Each file (two texts and the first's synopsis) is 54 bytes of frame plus its lines, each ended by 0x0A.
+            int total = 3 * 54 + GB.GetByteCount("甲：你好乙：再见丙：开始两家") + 4;
             Assert.Equal(total, writer.DownloadTotalBytes);
             Assert.False(writer.Duplciate || writer.OutofSpace || writer.ComPortError);
             writer.Download(false);
@@ -228,9 +229,9 @@ namespace TorleTec.Tests
             var remoter = new DeviceRemoter(ZmDeviceFixture.Port);
             IList<ReadFileListInfo.FileInfo> before = new ZmFileReader(remoter).ReadFileList(1);
             remoter.Close();
-            Assert.Equal(new[] { "P011 第一幕", "P012 第二幕" }, before.Select(f => f.ID + " " + GB.GetString(f.Name).Trim()));
+            Assert.Equal(new[] { "P011 第一幕", "A011 第一幕", "P012 第二幕" }, before.Select(f => f.ID + " " + GB.GetString(f.Name).Trim()));
 
-            // The same program name again reuses its file id; the changed file replaces the stored one.
+            // The same program name again reuses its file id; the changed text replaces the stored P file, not its synopsis.
             Script line = helper.SearchScriptByProgram(first.Id)[0];
             line.ContentText = "甲：您好";
             helper.UpdateScript(line);
@@ -242,7 +243,8 @@ namespace TorleTec.Tests
             remoter = new DeviceRemoter(ZmDeviceFixture.Port);
             IList<ReadFileListInfo.FileInfo> after = new ZmFileReader(remoter).ReadFileList(1);
             remoter.Close();
-            Assert.Equal(new[] { "P011", "P012" }, after.Select(f => f.ID).OrderBy(id => id));
+            Assert.Equal(new[] { "A011", "P011", "P012" }, after.Select(f => f.ID).OrderBy(id => id));
+            Assert.Equal(before[1].CRC32, after.Single(f => f.ID == "A011").CRC32);
             Assert.NotEqual(before[0].CRC32, after.Single(f => f.ID == "P011").CRC32);
 
             // A program larger than the free space is flagged before any download.

@@ -128,11 +128,12 @@ namespace TorleTec.Tests
             var writer = new InterruptWriter();
 
             writer.DownloadAsync(screen, "春江潮水连海平", 4, 3, 200);
+            // The status bar reads Message right after DownloadAsync: it is this send's outcome.
+            Assert.Equal("成功", writer.Message);
             Assert.True(writer.Sending);
             for (int i = 0; i < 100 && writer.Sending; i++) Thread.Sleep(50);
 
             Assert.False(writer.Sending);
-            Assert.Equal("成功", writer.Message);
             var remoter = new DeviceRemoter(ZmDeviceFixture.Port);
             remoter.Open();
             var status = remoter.Send(new PrimaryHeader(), new SecondaryHeader { SendMode = 0, ScreenId = 21 }, new QueryStatusMessage());

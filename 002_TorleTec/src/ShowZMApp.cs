@@ -445,6 +445,7 @@ namespace TorleTec
                             {
                                 oldOutLine.ContentText = frm.NewContent;
                                 programHelper.UpdateOutline(oldOutLine);
+                                newOutLine = oldOutLine;
                             }
                         }
                         dis[FocusIndex].Value = newOutLine;
@@ -1629,7 +1630,7 @@ namespace TorleTec
                 int PreIndex = FocusIndex - 1;
                 int AfterIndex = FocusIndex + 1;
                 Script preContent = null;
-                if (PreIndex > 1)
+                if (PreIndex >= 1)
                 {
                     preContent = PreIndex < 0 ? null : (Script)dis[PreIndex].Value;
                 }
@@ -1649,7 +1650,7 @@ namespace TorleTec
                 }
                 else
                 {
-                    BindPictrue(scriptGrid.SelectedRows[0].Index == 0 ? "" : FocusContent.ScriptContent);
+                    BindPictrue(scriptGrid.SelectedRows[0].Index == 0 ? "" : FocusDisplayContent.ScriptContent);
                 }
             }
         }
@@ -1782,10 +1783,11 @@ namespace TorleTec
                         }
 
                     }
-                    // A file with no text lines adds nothing to the list, while the program row
-                    // inserted above stays stored.
+                    // A file with no text lines adds nothing to the list, so the program row
+                    // inserted above is deleted again.
                     if (scripts.Count <= 0)
                     {
+                        programHelper.DeleteProgram(program);
                         this.programList.SelectedIndex = this.programList.Items.Count - 1;
                         return;
                     }
@@ -1924,7 +1926,7 @@ namespace TorleTec
             {
                 IList<Script> scripts = programHelper.SearchScriptByProgram(program.Id);
                 IList<Outline> Outlines = programHelper.SearchOutlineByProgram(program.Id);
-                if (scripts == null)
+                if (scripts == null || scripts.Count <= 0)
                 {
                     MessageBox.Show(program.ProgramName + "为无效剧本，没有剧本内容，无法另存该剧本");
                     return;

@@ -141,8 +141,8 @@ namespace TorleTec.Core
 			ReadFileListInfo.FileInfo fileInfo;
 			
 			if(screenFiles.TryGetValue(programName, out fileInfo)) {
-				// 已存在
-				fileName = fileInfo.ID;
+				// 已存在: the text goes to the P file, whether the list gave its P or its A (synopsis) file
+				fileName = "P" + fileInfo.ID.Substring(1);
 				Duplciate = true;
 				
 			} else {

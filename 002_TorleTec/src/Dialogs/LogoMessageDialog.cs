@@ -162,6 +162,7 @@ namespace TorleTec.Dialogs
                 if (this.logoWarn == null)
                 {
                     this.logoWarnHelper.InsertLogoWarn(lw, null, null);
+                    this.logoWarn = lw;
                 }
                 else if (this.logoWarn.Id == 0 && this.logoWarn.Program == null)
                 {

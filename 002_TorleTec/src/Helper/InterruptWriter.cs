@@ -35,13 +35,15 @@ namespace TorleTec.Helper
         }
 
         /// <summary>
-        /// Sends on a worker thread; the writer stays busy for delay milliseconds after the reply,
-        /// so the screen shows the line before the next one can follow.
+        /// Sends the frame and waits for its reply, so Message is this send's outcome on return; the
+        /// writer then stays busy on a worker thread for delay milliseconds, so the screen shows the
+        /// line before the next one can follow.
         /// </summary>
         public void DownloadAsync(Screen screen, string content, byte stuntType, byte moveSpeed, int delay)
         {
+            Download(screen, content, stuntType, moveSpeed, 0);
             sending = true;
-            new Thread(() => Download(screen, content, stuntType, moveSpeed, delay)) { IsBackground = true }.Start();
+            new Thread(() => { Thread.Sleep(delay); sending = false; }) { IsBackground = true }.Start();
         }
 
         public void Download(Screen screen, string content, byte stuntType, byte moveSpeed, int delay)
