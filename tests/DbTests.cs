@@ -203,6 +203,17 @@ namespace TorleTec.Tests
             Assert.Null(dao.SearchByPk(outlines[1].Id));
             dao.DeleteByProgram(program.Id);
             Assert.Empty(dao.SearchByProgram(program.Id));
+
+            // a batch that fails part way ends its transaction: what the session stores next is committed
+            Assert.ThrowsAny<Exception>(() => dao.Insert(new List<Outline> { outlines[0], new Outline { Program = program.Id, PlayIndex = 3, ContentType = "txt" } }));
+            dao.Insert(outlines[1]);
+            using (var conn = new SQLiteConnection("Data Source=" + TestDb.DbPath))
+            {
+                conn.Open();
+                var cmd = conn.CreateCommand();
+                cmd.CommandText = "select count(*) from outline";
+                Assert.Equal(1L, cmd.ExecuteScalar());
+            }
         }
 
         [Fact]

@@ -206,10 +206,14 @@ namespace TorleTec.Tests
             try
             {
                 File.WriteAllBytes(file, new byte[] { 0x41, 0x42 });
-                Assert.Equal(Encoding.Default, TextFile.GetEncoding(file));
                 var sw = new StringWriter();
-                Console.SetOut(sw);
-                TextFile.PrintBinary(file, 5); // file shorter than n
+                // the file is still open for writing elsewhere, as an editor would hold it
+                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+                {
+                    Assert.Equal(Encoding.Default, TextFile.GetEncoding(file));
+                    Console.SetOut(sw);
+                    TextFile.PrintBinary(file, 5); // file shorter than n
+                }
                 TextFile.PrintChars(file, 3);
                 Console.SetOut(old);
                 string nl = Environment.NewLine;

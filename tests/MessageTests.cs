@@ -137,6 +137,8 @@ namespace TorleTec.Tests
             var nack = Reply(new AckNackReplyMessage(), 0xA0, 0x01, 0x00);
             Assert.True(nack.IsNack());
             Assert.False(nack.Value);
+            // a command accepted with error code zero may echo its own group and command
+            Assert.True(Reply(new AckNackReplyMessage(), 0xA2, 0x01, 0x00).Value);
 
             // an error code skips the payload
             var err = Reply(new QueryStatusReplyMessage(), 0xA2, 0x02, 0x05);

@@ -96,6 +96,9 @@ namespace TorleTec.Tests
             reply[17] = 0x05;
             Assert.False(pair.IsPair(reply));
             Assert.True(new MessagePair(new byte[0], 99).IsPair(reply));
+            // a frame that ends inside the key is no pair
+            reply[17] = 0x04;
+            Assert.False(pair.IsPair(reply.Take(17).ToArray()));
         }
     }
 }

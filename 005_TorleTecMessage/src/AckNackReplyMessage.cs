@@ -4,9 +4,9 @@ namespace TorleTec.Message
     {
         protected override void DecodeBody(byte[] body, ref ReplyResult<bool> result)
         {
-            // Only a reply command byte of zero counts as acknowledged; anything else reads as
-            // false.
-            result.Value=result.Cmd == 0x00;
+            // Reached only with error code zero: an ACK or the echoed command reads as true, a
+            // NACK as false.
+            result.Value=!result.IsNack();
         }
     }
 }

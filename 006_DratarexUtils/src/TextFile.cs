@@ -12,7 +12,7 @@ namespace Dratarex.Utils
        /// </summary>
        public static Encoding GetEncoding(string file)
         {
-            BinaryReader r = new BinaryReader(File.Open(file, FileMode.Open));
+            BinaryReader r = new BinaryReader(File.Open(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             using (r)
             {
                 r.ReadByte();
@@ -23,7 +23,7 @@ namespace Dratarex.Utils
        public static void PrintBinary(string file, int n)
        {
            byte[] bytes;
-           using(BinaryReader r = new BinaryReader(File.Open(file, FileMode.Open)))
+           using(BinaryReader r = new BinaryReader(File.Open(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
            {
                // ReadBytes returns fewer than n bytes when the file is shorter, rather than
                // throwing.

@@ -16,11 +16,11 @@ namespace DALLANO.SerialComm
 
         public bool IsPair(byte[] data)
         {
-            // Data must hold at least offset plus key length bytes, or indexing throws; an empty
-            // key matches anything.
+            // Data that ends before offset plus key length cannot hold the key; an empty key
+            // matches anything.
             for (int i = 0; i < key.Length; i++)
             {
-                if (key[i] != data[i + offset])
+                if (i + offset >= data.Length || key[i] != data[i + offset])
                 {
                     return false;
                 }

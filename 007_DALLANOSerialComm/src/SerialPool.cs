@@ -27,11 +27,12 @@ namespace DALLANO.SerialComm
         public SerialPort Register(MessageMonitor monitor, SerialPort port)
         {
             SerialSimpleWorker worker;
-            // An existing worker on the same name is closed first so its port is released before
-            // the replacement takes the slot.
+            // An existing worker on the same name is closed and unsubscribed first so its port is
+            // released before the replacement takes the slot.
             if (SIMPLE_WORKERS.TryGetValue(port.PortName, out worker))
             {
                 worker.Close();
+                worker.Release();
             }
 
             SIMPLE_WORKERS[port.PortName] = new SerialSimpleWorker(port, monitor);
@@ -48,6 +49,7 @@ namespace DALLANO.SerialComm
             if (SIMPLE_WORKERS.TryGetValue(portName, out worker))
             {
                 worker.Close();
+                worker.Release();
             }
 
             // The port is created but not opened; the worker opens it on first use.

@@ -22,10 +22,16 @@ namespace DALLANO.SerialComm
         {
             this.sp = sp;
             this.monitor = monitor;
-            // Handlers are attached once here and never detached, so a replaced worker stays
-            // subscribed to its monitor.
+            // Handlers are attached once here and detached by Release when the pool replaces this
+            // worker.
             this.monitor.MessagePacked += new MessageMonitorEventHandler(OnMessagePacked);
             this.sp.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(OnDataReceived);
+        }
+
+        internal void Release()
+        {
+            this.monitor.MessagePacked -= new MessageMonitorEventHandler(OnMessagePacked);
+            this.sp.DataReceived -= new System.IO.Ports.SerialDataReceivedEventHandler(OnDataReceived);
         }
 
         public void Open()
@@ -90,7 +96,7 @@ namespace DALLANO.SerialComm
                 pair = null;
                 // The monitor is reset so a half-collected frame from earlier traffic cannot
                 // complete as this reply.
-                monitor.Idle();
+                lock (monitor) monitor.Idle();
 
                 Write(data, bufferSize, delayMs);
 
@@ -122,7 +128,7 @@ namespace DALLANO.SerialComm
 
                 result = new byte[0];
                 this.pair = pair;
-                monitor.Idle();
+                lock (monitor) monitor.Idle();
 
                 Write(data, bufferSize, delayMs);
 
@@ -230,9 +236,12 @@ namespace DALLANO.SerialComm
         private void OnDataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
             int toRead = sp.BytesToRead;
-            for (int i = 0; i < toRead; ++i)
+            lock (monitor)
             {
-                monitor.Put((byte)sp.ReadByte());
+                for (int i = 0; i < toRead; ++i)
+                {
+                    monitor.Put((byte)sp.ReadByte());
+                }
             }
         }
     }

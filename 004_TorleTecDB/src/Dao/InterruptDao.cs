@@ -50,14 +50,15 @@ namespace TorleTec.DB.Dao
             cmd.CommandText = SQL + "where id=:id";
             cmd.Parameters.AddWithValue("id", id);
 
-            SQLiteDataReader reader = cmd.ExecuteReader();
-
-            // id is unique, so this loop reads at most one row.
-            while (reader.Read())
+            using (SQLiteDataReader reader = cmd.ExecuteReader())
             {
-                value = Convert(reader);
+                // id is unique, so this loop reads at most one row.
+                while (reader.Read())
+                {
+                    value = Convert(reader);
+                }
+                reader.Close();
             }
-            reader.Close();
 
             return value;
         }

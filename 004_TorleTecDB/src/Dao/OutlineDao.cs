@@ -41,13 +41,15 @@ namespace TorleTec.DB.Dao
 		public void Insert(IList<Outline> values)
         {
             // Batches every insert into one transaction; if any insert throws, Commit is never
-            // reached and the transaction is left open for the caller to end.
-            SQLiteTransaction tx = conn.BeginTransaction();
-            foreach (Outline value in values)
-			{
-				Insert(value);
+            // reached and disposing the transaction rolls it back.
+            using (SQLiteTransaction tx = conn.BeginTransaction())
+            {
+                foreach (Outline value in values)
+                {
+                    Insert(value);
+                }
+                tx.Commit();
             }
-            tx.Commit();
         }
 
         public void Update(Outline value)

@@ -12,7 +12,7 @@ namespace TorleTec.Message.OfsConf
             ReadFileAddrInfo info = new ReadFileAddrInfo();
             // A reply to group 0xA0 command 0x01, or a body too short to hold the 14-byte header,
             // is treated as an empty final block with a zero address and no data.
-            if ((result.CmdGroup == 0xA0 && result.Cmd == 0x01) || body.Length <= 14)
+            if ((result.CmdGroup == 0xA0 && result.Cmd == 0x01) || body.Length < 14)
             { //查GEN 空块
                 info.FileName = "";
                 info.LastBlock = true;
