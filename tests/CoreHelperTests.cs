@@ -78,17 +78,39 @@ namespace TorleTec.Tests
             // Scripts are stored from the last one back; the first has no text, which the schema
             // refuses, so the already stored last one is rolled back too.
             var scripts = new List<Script> { New(null), New("b") };
-            programs.InsertScripts(scripts);
+            Assert.ThrowsAny<Exception>(() => programs.InsertScripts(scripts));
             Assert.NotEqual(0, scripts[1].Id);
             Assert.Null(programs.SearchScript(scripts[1].Id));
             Assert.Empty(Played());
 
             programs.InsertScripts(new List<Script> { New("a"), New("b") });
+            // The caller learns of a failed insert after a line; the lines stay as they were.
+            Assert.ThrowsAny<Exception>(() => programs.InsertScriptNext(New(null), null, At("b")));
+            Assert.Equal("a b", string.Join(" ", Played().Select(s => s.ContentText)));
             programs.InsertOutline(new Outline { Program = program.Id, ProgramName = "p", PlayIndex = 1, ContentType = "txt", ContentText = "o" });
             programs.DeleteProgram(program);
             Assert.Null(programs.SearchByProgram(program.Id));
             Assert.Empty(Played());
             Assert.Empty(programs.SearchOutlineByProgram(program.Id));
+        }
+
+        [Fact]
+        public void LogoWarnFailuresReachTheCallerAndLeaveTheStoredList()
+        {
+            var logos = center.CreateLogoWarnHelper();
+            LogoWarn head = new LogoWarn { Program = "P001", ContentType = "txt", ContentText = "a" }, tail = new LogoWarn { Program = "P002", ContentType = "txt", ContentText = "b" };
+            logos.InsertLogoWarns(new List<LogoWarn> { head, tail });
+
+            // The schema refuses a logo without text: a list stored from its tail back keeps none of it.
+            Assert.ThrowsAny<Exception>(() => logos.InsertLogoWarns(new List<LogoWarn> { new LogoWarn { Program = "P004", ContentType = "txt" }, new LogoWarn { Program = "P003", ContentType = "txt", ContentText = "c" } }));
+            Assert.Null(logos.SearchLogoWarnByProgram("P003"));
+            Assert.ThrowsAny<Exception>(() => logos.InsertLogoWarn(new LogoWarn { Program = "P005", ContentType = "txt" }, head, tail));
+
+            // Deleting the tail relinks a head whose text was cleared, which fails, so the tail stays.
+            head.ContentText = null;
+            Assert.ThrowsAny<Exception>(() => logos.DeleteLogoWarn(tail, head, null));
+            Assert.Equal(tail.Id, logos.SearchLogoWarnByProgram("P001").PlayIndex);
+            Assert.NotNull(logos.SearchLogoWarnByProgram("P002"));
         }
 
         [Fact]

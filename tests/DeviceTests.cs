@@ -26,11 +26,19 @@ namespace TorleTec.Tests
     public class ZmDeviceFixture : IDisposable
     {
         public static readonly string Port = Environment.GetEnvironmentVariable("ZM_TEST_PORT") ?? "/dev/ttyUSB5";
+        public static readonly string Log = Path.Combine(Path.GetTempPath(), "zm-test-" + Path.GetFileName(Port) + ".log");
         public const int Capacity = 16384;
 
         public ZmDeviceFixture()
         {
-            Script("start " + Port + " --capacity " + Capacity);
+            Script("start " + Port + " --capacity " + Capacity + " --log " + Log);
+        }
+
+        /// <summary>How many frames the stand-in has logged so far with this text.</summary>
+        public static int Logged(string text)
+        {
+            using (var r = new StreamReader(new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return r.ReadToEnd().Split('\n').Count(l => l.Contains(text));
         }
 
         public void Dispose()
@@ -146,6 +154,14 @@ namespace TorleTec.Tests
                 Assert.Equal("剧本11", GB.GetString(list[0].Name).Trim());
                 Assert.Equal(files[0].CRC(), list[0].CRC32);
                 Assert.Equal(files[0].Length, list[0].Length);
+
+                // The screen loses the transfer after the first block (it is formatted): the retry
+                // sends the file again, and the file completes once.
+                bool lost = false;
+                writer.ReportProgress += (w, e) => { if (!lost) lost = remoter.Send(PH, SH(), new FormatMessage()).IsAck(); };
+                completed.Clear();
+                Assert.True(writer.Download(1, files[0], true));
+                Assert.Equal(new[] { "P011" }, completed);
             }
             finally
             {
@@ -185,6 +201,16 @@ namespace TorleTec.Tests
             Assert.Equal(file.CRC(), Assert.Single(reader.ReadFileList(2)).CRC32);
             remoter.Close();
 
+            // A second screen with no room left refuses the file the first took: the last report fails.
+            DeviceRemoter full = Formatted(2);
+            Assert.True(new ZmFileWriter(full).Download(2, new FirmwareFile { BinFileDate = new byte[ZmDeviceFixture.Capacity - len] }, true));
+            full.Close();
+            reports.Clear();
+            writer = new ZmFileSimpleWriter();
+            writer.ProgressChanged += (w, e) => reports.Add(e);
+            writer.Download(file, new byte[] { 1, 2 });
+            Assert.Equal(-1, reports.Last().Code);
+
             // A screen without a port stops the download with code -2.
             reports.Clear();
             writer = new ZmFileSimpleWriter();
@@ -211,6 +237,7 @@ namespace TorleTec.Tests
             Program first = NewProgram(helper, "第一幕", "甲：你好", "乙：再见");
             Program second = NewProgram(helper, "第二幕", "丙：开始");
             helper.InsertOutline(new Outline { Program = first.Id, ProgramName = "第一幕", PlayIndex = 1, ContentType = "txt", ContentText = "两家" });
+            helper.InsertOutline(new Outline { Program = first.Id, ProgramName = "第一幕", PlayIndex = 1, ContentType = "txt", ContentText = "三家" });
             var screen = new Screen { ScreenId = 1, LibEncoding = "GB2312", LibFontWidth = 16, Width = 192, Height = 32 };
             var writer = new ProgramWriter();
             var reports = new List<ZmFileWriterEventArgs>();
@@ -219,8 +246,8 @@ namespace TorleTec.Tests
             writer.SetupMainScreen(screen, SystemFonts.DefaultFont, Color.Red);
             Assert.Equal(ZmDeviceFixture.Capacity, writer.ScreenSizeAvailable);
             writer.AddPrograms(new[] { first, second });
-            // Each file (two texts and the first's synopsis) is 54 bytes of frame plus its lines, each ended by 0x0A.
-            int total = 3 * 54 + GB.GetByteCount("甲：你好乙：再见丙：开始两家") + 4;
+            // Each file (two texts and the first's synopsis of both outlines) is 54 bytes of frame plus its lines, each ended by 0x0A.
+            int total = 3 * 54 + GB.GetByteCount("甲：你好乙：再见丙：开始两家三家") + 5;
             Assert.Equal(total, writer.DownloadTotalBytes);
             Assert.False(writer.Duplciate || writer.OutofSpace || writer.ComPortError);
             writer.Download(false);
@@ -247,11 +274,24 @@ namespace TorleTec.Tests
             Assert.Equal(before[1].CRC32, after.Single(f => f.ID == "A011").CRC32);
             Assert.NotEqual(before[0].CRC32, after.Single(f => f.ID == "P011").CRC32);
 
+            // Sent again unchanged, the P file is found by its own CRC and not written; its synopsis is.
+            int written = ZmDeviceFixture.Logged("write info P011"), synopsis = ZmDeviceFixture.Logged("write info A011");
+            writer.SetupMainScreen(screen, SystemFonts.DefaultFont, Color.Red);
+            writer.AddPrograms(new[] { first });
+            writer.Download(true);
+            Assert.Equal(written, ZmDeviceFixture.Logged("write info P011"));
+            Assert.True(ZmDeviceFixture.Logged("write info A011") > synopsis);
+
             // A program larger than the free space is flagged before any download.
             writer.SetupMainScreen(screen, SystemFonts.DefaultFont, Color.Red);
             writer.AddPrograms(new[] { NewProgram(helper, "长剧本", new string('长', ZmDeviceFixture.Capacity / 2)) });
             Assert.False(writer.Duplciate);
             Assert.True(writer.OutofSpace);
+
+            // A screen with no port is flagged, and adding programs to it fails no further.
+            writer.SetupMainScreen(new Screen { ScreenId = 9, LibEncoding = "GB2312", LibFontWidth = 16, Width = 192, Height = 32 }, SystemFonts.DefaultFont, Color.Red);
+            Assert.True(writer.ComPortError);
+            writer.AddPrograms(new[] { first });
         }
     }
 }

@@ -41,6 +41,10 @@ namespace TorleTec.Tests
             Assert.Equal(new[] { "/dev/ttyNoSuchPort", ZmDeviceFixture.Port }, probed);
             Assert.Equal(new Dictionary<int, string> { { 11, ZmDeviceFixture.Port }, { 12, ZmDeviceFixture.Port } }, TorleTecDomain.SCREEN_COM);
             Assert.NotNull(TorleTecDomain.GetDefaultRemoter());
+
+            // A port that cannot be opened leaves no remoter, not the one found before.
+            TorleTecDomain.Configure("/dev/ttyNoSuchPort");
+            Assert.Null(TorleTecDomain.GetDefaultRemoter());
         }
 
         [Fact]

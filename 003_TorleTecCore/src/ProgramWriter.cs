@@ -102,9 +102,9 @@ namespace TorleTec.Core
 			// 记录下已存名称的节目及分配表，用于节目是否重名判断
 			if(fileList != null) {
 				foreach(ReadFileListInfo.FileInfo fileInfo in fileList) {
-					// 用节目名称作key
+					// 用节目名称作key: a program's P file wins over its A (synopsis) file of the same name
 					string proName = Encoding.GetEncoding(this.screen.LibEncoding).GetString(fileInfo.Name).Trim();
-					screenFiles[proName] = fileInfo;
+					if(!screenFiles.ContainsKey(proName) || fileInfo.ID.StartsWith("P")) screenFiles[proName] = fileInfo;
 					screenNextProgramId = Math.Max(screenNextProgramId, int.Parse(fileInfo.ID.Substring(1)));
 				}
 			}
@@ -158,12 +158,13 @@ namespace TorleTec.Core
 				textList.Add(script.ContentText);
 			}
 			IList<Outline> outlines = p.SearchOutlineByProgram(program.Id);
-			IList<string> outlineTextList = new List<string>();
+			List<string> outlineTextList = new List<string>();
 			Font f = new Font("宋体", screen.LibFontWidth * 3 / 4);
 			ZmDisplay d = new ZmDisplay { DisplayFont = f, Horizontal = screen.Horizontal != 0?false:true, Height = screen.Height, Width = screen.Width };
 			foreach (Outline outline in outlines) {
-				outlineTextList = d.Split(outline.ContentText, 8);
+				outlineTextList.AddRange(d.Split(outline.ContentText, 8));
 			}
+			f.Dispose();
 			Encoding encoding = Encoding.GetEncoding(screen.LibEncoding);
 			
 			ProgramTextFile textFile = new ProgramTextFile(encoding) { FileName = fileName, ProName = program.ProgramName };
@@ -187,7 +188,7 @@ namespace TorleTec.Core
 
 		public void AddPrograms(IList<Program> programs)
 		{
-			remoter.Close();
+			if(remoter != null) remoter.Close();
 			foreach(Program program in programs) {
 				AddProgram(program);
 			}

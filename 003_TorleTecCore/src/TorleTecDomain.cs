@@ -65,8 +65,7 @@ namespace TorleTec.Core
             if (cports.Contains(portName))
             {
                 Configure(portName);
-                // If the constructor threw, this returns the previous remoter, which may belong to
-                // another port, or null.
+                // If the constructor threw, REMOTER is null, so no other port's remoter is returned.
                 remoter = REMOTER;
             }
             else
@@ -81,13 +80,15 @@ namespace TorleTec.Core
         /// <param name="portName"></param>
         public static void Configure(string portName)
         {
-            // Construction failures are swallowed and REMOTER keeps its old value.
+            // A construction failure leaves no remoter, so callers see null rather than another
+            // port's remoter.
             try
             {
                 REMOTER = new DeviceRemoter(portName);
             }
             catch (System.Exception)
             {
+                REMOTER = null;
             }
         }
 
@@ -104,6 +105,7 @@ namespace TorleTec.Core
             }
             catch (System.Exception)
             {
+                REMOTER = null;
             }
         }
     }

@@ -44,7 +44,7 @@ namespace TorleTec.Core
 			};
 			ReplyResult<ReadFileListInfo> result2 = remoter.Send<ReadFileListInfo>(ph, sh1, rflm);
 			 
-			if(result2.CmdError != 0) return null;
+			if(result2.CmdError != 0 || result2.Value == null) return null;
 			
 			ReadFileListInfo rfli = result2.Value;
 			
@@ -55,7 +55,7 @@ namespace TorleTec.Core
 					DirOffset = IntegerUtils.ToBytes(fileList.Count)
 				};
 				result2 = remoter.Send<ReadFileListInfo>(ph, sh1, rflm);
-				if(result2.CmdError != 0) return null;
+				if(result2.CmdError != 0 || result2.Value == null) return null;
 				rfli = result2.Value;
 				fileList.AddRange(rfli.Files);
 			}
@@ -111,6 +111,7 @@ namespace TorleTec.Core
 					
 					if(v.Data == null || v.Data.Length == 0) {
 						readBytes = null;
+						break;
 					} else {
 						readBytes.AddRange(v.Data);
 					}

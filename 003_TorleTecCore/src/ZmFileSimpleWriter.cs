@@ -49,8 +49,8 @@ namespace TorleTec.Core
             // of 3000.
             var totalBytes = file.Length*screens.Count;
             var alreadyWrote = 0;
-            // Stays -1 only when no screen reached the write stage; it becomes 0 once writing
-            // starts.
+            // Stays -1 when no screen reached the write stage; it becomes 0 once writing starts,
+            // and -1 again when a later screen fails before writing.
             var result = -1;
 
             foreach (var id in screens)
@@ -91,6 +91,7 @@ namespace TorleTec.Core
                 else
                 {
                     breaking = true;
+                    result = -1;
                     FireProgressChanged(file.FileName, totalBytes, totalBytes, -1, null);
                     break;
                 }
@@ -109,6 +110,7 @@ namespace TorleTec.Core
                     if (reply2 == null || reply2.IsNack() || reply2.CmdError != 0)
                     {
                         breaking = true;
+                        result = -1;
                         FireProgressChanged(file.FileName, totalBytes, totalBytes, -1, null);
                         break;
                     }
@@ -152,7 +154,8 @@ namespace TorleTec.Core
                         {
                             remoter.Close();
                             breaking = true;
-                            result = reply2.CmdError;
+                            // A cancel after a good reply reports -1, not the reply's 0.
+                            result = reply2.CmdError != 0 ? reply2.CmdError : -1;
                             break;
                         }
 

@@ -98,8 +98,8 @@ namespace TorleTec.Core
 					// 发送失败
 					if(ret.IsNack() || ret.CmdError != 0) {
 						Thread.Sleep(500);
-					    breaking = !Download(screenId, file, overwrite, ++count);
-					    break;
+					    // the retry reports its own completion
+					    return Download(screenId, file, overwrite, ++count);
 					}
 					count = 0;
 					

@@ -62,7 +62,7 @@ namespace TorleTec.Core
         /// <summary>
         /// Integer percentage of Current against Total, truncated and capped at 100. For example,
         /// 250 of 1000 gives 25, and 1200 of 1000 gives 100. The product 100 * current is computed
-        /// in int.
+        /// in long, so large transfers cannot overflow it.
         /// </summary>
         public int Percent
         {
@@ -70,7 +70,7 @@ namespace TorleTec.Core
             {
                 // A zero Total would throw on division, so it reports 0 instead.
                 if (total != 0)
-                    return (100 * current / total) > 100 ? 100 : (100 * current / total);
+                    return (100L * current / total) > 100 ? 100 : (int)(100L * current / total);
                 return 0;
 
             }

@@ -65,6 +65,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 
@@ -98,6 +99,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 
@@ -135,6 +137,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
     }

@@ -77,6 +77,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 
@@ -164,6 +165,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 
@@ -198,6 +200,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 
@@ -230,6 +233,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 
@@ -268,6 +272,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 

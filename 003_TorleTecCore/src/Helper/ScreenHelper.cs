@@ -67,6 +67,7 @@ namespace TorleTec.Core.Helper
             catch (Exception)
             {
                 tx.Rollback();
+                throw;
             }
         }
 
