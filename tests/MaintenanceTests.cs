@@ -159,6 +159,8 @@ namespace TorleTec.Tests
             Assert.Equal(names.Select(n => (int)new FileInfo(Path.Combine(dir, n)).Length), files.Select(f => f.LibData.Count));
             Assert.Equal(FontStyleFile.EncodeType.ENG, files[0].FontEncode);
             Assert.Equal(FontStyleFile.EncodeType.GB2312, files[1].FontEncode);
+            // width x height: each English library is half as wide as the Chinese one it goes with
+            Assert.Equal(new[] { "8x16", "16x16", "16x24", "24x24" }, files.Select(f => f.FontWidth + "x" + f.FontHeight));
 
             // Sent in that order, the last no longer fits the stand-in and reports the error the
             // dialog shows as a failed download.

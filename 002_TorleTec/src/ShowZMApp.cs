@@ -718,8 +718,10 @@ namespace TorleTec
             }
             catch (Exception)
             {
-                // Any exception, including one from Send, is shown as "没有找到通电屏幕".
+                // Any exception, including one from Send, is shown as "没有找到通电屏幕", and the
+                // screen's remoter, the default one, is closed.
                 statusLabel.Text = "没有找到通电屏幕";
+                if (TorleTecDomain.GetDefaultRemoter() != null) TorleTecDomain.GetDefaultRemoter().Close();
             }
         }
 
@@ -1020,6 +1022,11 @@ namespace TorleTec
             {
                 return;
             }
+            // With no row selected there is nothing to send.
+            if (FocusDisplayContent == null)
+            {
+                return;
+            }
             // index is the row that had focus when the key was pressed, and content is read from
             // that row before any selection moves.
             int index = FocusDisplayContentIndex;
@@ -1153,7 +1160,7 @@ namespace TorleTec
             }
             catch (Exception)
             {
-
+                statusLabel.Text = "发送临时信息失败";
             }
 
 
@@ -1411,7 +1418,7 @@ namespace TorleTec
                 secondaryHeader.ScreenId = (byte)screen.ScreenId;
                 ReplyResult<Boolean> result = remote.Send<Boolean>(header, secondaryHeader, content);
                 remote.Close();
-                MessageBox.Show("删除成功");
+                MessageBox.Show("删除" + StatusMessage.ResultMessage(result.CmdError));
                 LoadProgramList();
             }
         }
@@ -1840,6 +1847,7 @@ namespace TorleTec
 
                 StreamReader file = new StreamReader(openFileDialog.FileName, encoding);
                 string FileContent = file.ReadToEnd();
+                file.Close();
                 IList<string> read = FileContent.Split('\r', '\n');
                 Outline script = new Outline();
                 script.Program = program.Id;
@@ -1861,7 +1869,7 @@ namespace TorleTec
                 // disables the temporary-message button.
                 if (script.ContentText == null)
                 {
-                    foreach (Outline thisone in Outlines)
+                    foreach (Outline thisone in Outlines ?? new List<Outline>())
                     {
                         Outline tempOut = thisone;
                         programHelper.DeleteOutline(tempOut);
@@ -1887,7 +1895,10 @@ namespace TorleTec
                         programHelper.InsertOutline(script);
                         this.LoadPrograms();
                         programList.SelectedIndex = oldIndex;
-                        scriptGrid.Rows[currentindex].Selected = true;
+                        if (currentindex != -1)
+                        {
+                            scriptGrid.Rows[currentindex].Selected = true;
+                        }
                     }
                     else
                     {

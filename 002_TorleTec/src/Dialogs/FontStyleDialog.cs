@@ -476,12 +476,13 @@ namespace TorleTec.Dialogs
             }
             var files = DownloadFiles();
 
-            if ((files[2]).FileName.Contains("O"))
+            // files[1] is O000, the slot-000 library the screen text uses, as after a single download.
+            if ((files[1]).FileName.Contains("O"))
             {
                 screenHelper.SearchById(screen.ScreenId);
-                screen.LibEncoding = files[2].FontEncode == FontStyleFile.EncodeType.ENG? "ASCII" : "GB2312";
-                screen.LibFontWidth = files[2].FontWidth;
-                screen.LibFontHeight = files[2].FontHeight;
+                screen.LibEncoding = files[1].FontEncode == FontStyleFile.EncodeType.ENG? "ASCII" : "GB2312";
+                screen.LibFontWidth = files[1].FontWidth;
+                screen.LibFontHeight = files[1].FontHeight;
                 screenHelper.Update(screen);
             }
 
@@ -563,8 +564,8 @@ namespace TorleTec.Dialogs
             var fsAscii00 = new FontStyleFile();
             fsAscii00.FileName = "E000";
             fsAscii00.FontEncode = FontStyleFile.EncodeType.ENG;
-            fsAscii00.FontHeight = 8;
-            fsAscii00.FontWidth = 16;
+            fsAscii00.FontHeight = 16;
+            fsAscii00.FontWidth = 8;
             fsAscii00.LoadFile(this.libFilesPath[0]);
             files.Add(fsAscii00);
 
@@ -580,8 +581,8 @@ namespace TorleTec.Dialogs
             var fsAscii01 = new FontStyleFile();
             fsAscii01.FileName = "E001";
             fsAscii01.FontEncode = FontStyleFile.EncodeType.ENG;
-            fsAscii01.FontHeight = 16;
-            fsAscii01.FontWidth = 24;
+            fsAscii01.FontHeight = 24;
+            fsAscii01.FontWidth = 16;
             fsAscii01.LoadFile(this.libFilesPath[1]);
             files.Add(fsAscii01);
 

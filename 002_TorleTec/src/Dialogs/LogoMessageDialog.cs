@@ -118,8 +118,9 @@ namespace TorleTec.Dialogs
                 this.statusProgressBar.Visible = true;
                 this.statusLabel.Text = "正在发送迎词，请稍候...";
 
-                ProgramTextFile file = null;
-                IList<byte> screenIds = new List<byte>();
+                // One file per library encoding, with the screens that use it.
+                IDictionary<string, ProgramTextFile> files = new Dictionary<string, ProgramTextFile>();
+                IDictionary<string, IList<byte>> screenIds = new Dictionary<string, IList<byte>>();
                 //1.准备校布数据
                 ZmDisplay display;
 
@@ -132,7 +133,7 @@ namespace TorleTec.Dialogs
                     display.DisplayFont = ShowZMApp.SCRIPT_FONT;
                     display.ForeColor = ShowZMApp.SCRIPT_COLOR;
 
-                    file = new ProgramTextFile(Encoding.GetEncoding(sr.LibEncoding));
+                    ProgramTextFile file = new ProgramTextFile(Encoding.GetEncoding(sr.LibEncoding));
                     file.FileName = "P001";
                     file.ProName = "欢迎词 P001";
                     // Units are 0.5 s, so 10 means 5 seconds.
@@ -148,7 +149,9 @@ namespace TorleTec.Dialogs
 
                     file.LoadData(contentText.Lines);
 
-                    screenIds.Add((byte)sr.ScreenId);
+                    files[sr.LibEncoding] = file;
+                    if (!screenIds.ContainsKey(sr.LibEncoding)) screenIds[sr.LibEncoding] = new List<byte>();
+                    screenIds[sr.LibEncoding].Add((byte)sr.ScreenId);
                 }
                 //2、更新数据库
                 LogoWarn lw = new LogoWarn
@@ -167,6 +170,7 @@ namespace TorleTec.Dialogs
                 else if (this.logoWarn.Id == 0 && this.logoWarn.Program == null)
                 {
                     this.logoWarnHelper.InsertLogoWarn(lw, null, null);
+                    this.logoWarn = lw;
                 }
                 else
                 {
@@ -174,13 +178,18 @@ namespace TorleTec.Dialogs
                     this.logoWarnHelper.UpdateLogoWarn(this.logoWarn);
                 }
                 //3、发送控制卡
-                this.writer = new ZmFileSimpleWriter();
-                this.writer.ProgressChanged += new ZmFileWriterEventHandler(OnProgressChanged);
+                ZmFileSimpleWriter writer = this.writer = new ZmFileSimpleWriter();
+                writer.ProgressChanged += new ZmFileWriterEventHandler(OnProgressChanged);
                 // Progress events come from this thread, so ReportProgress marshals them with
-                // Invoke.
+                // Invoke. Each encoding's screens get their own file; a failure or cancel stops the
+                // rest, and the field is set again for each, as a finished one clears it.
                 new Thread(() =>
                 {
-                    this.writer.Download(file, screenIds);
+                    foreach (string encoding in files.Keys)
+                    {
+                        this.writer = writer;
+                        writer.Download(files[encoding], screenIds[encoding]);
+                    }
                 }).Start();
 
 

@@ -16,6 +16,7 @@ namespace TorleTec.Helper
             HORIZONTAL_SCREEN_INFO = null;
             VERTICAL_SCREEN_INFO = null;
             SCREEN_INFO = null;
+            MAIN_SCREEN = null;
             DIC_SCREEN_INFO = null;
             // With no stored screens, the cleared properties stay null, including the dictionary
             // itself.
