@@ -181,8 +181,9 @@ namespace TorleTec.Dialogs
                 ZmFileSimpleWriter writer = this.writer = new ZmFileSimpleWriter();
                 writer.ProgressChanged += new ZmFileWriterEventHandler(OnProgressChanged);
                 // Progress events come from this thread, so ReportProgress marshals them with
-                // Invoke. Each encoding's screens get their own file; a failure or cancel stops the
-                // rest, and the field is set again for each, as a finished one clears it.
+                // Invoke. Each encoding's screens get their own file; after a failure or cancel the
+                // writer stays stopped, so the rest are not sent. The field is set again for each,
+                // as a finished one clears it.
                 new Thread(() =>
                 {
                     foreach (string encoding in files.Keys)
