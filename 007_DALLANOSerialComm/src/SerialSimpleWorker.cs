@@ -221,7 +221,7 @@ namespace DALLANO.SerialComm
                 {
                     while (sp.IsOpen && sp.BaseStream == stream)
                     {
-                        if (sp.BytesToRead > 0) lock (monitor) OnDataReceived(sp, null);
+                        if (sp.BytesToRead > 0) OnDataReceived(sp, null);
                         else Thread.Sleep(5);
                     }
                 }
